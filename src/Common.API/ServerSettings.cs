@@ -263,4 +263,20 @@ namespace FENRAVO.Common.APIService
 			return string.Format("[{0}] InputMimetype: {1} OutputMimetype: {2}", Name, InputMimetype, OutputMimetype);
 		}
 	}
+
+	/// <summary>
+	/// How the translation format capabilities are obtained.
+	/// </summary>
+	public enum TranslationFormatCapabilityMode
+	{
+		/// <summary>
+		/// Ask the server for its supported formats.
+		/// </summary>
+		Compensate,
+
+		/// <summary>
+		/// Use TranslationFormatCapabilities as configured and never ask the server.
+		/// </summary>
+		Static
+	}
 }
