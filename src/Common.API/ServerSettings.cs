@@ -132,7 +132,7 @@ namespace FENRAVO.Common.APIService
 		/// <summary>
 		/// Value of InfiniteHttpTimeout
 		/// </summary>
-		const int InfiniteHttpTimeout = -1; // System.Threading.Timeout.Infinite
+		const int InfiniteHttpTimeout = System.Threading.Timeout.Infinite;
 		
 		/// <summary>
 		/// Default value of PropertiesTimeoutDefaultInSeconds

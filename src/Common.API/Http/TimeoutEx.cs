@@ -6,6 +6,6 @@ namespace FENRAVO.Common.APIService
 	// Add missing Timeout.InfiniteTimeSpan
 	public static class TimeoutEx
 	{
-		public static readonly TimeSpan InfiniteTimeSpan = new TimeSpan(0,0,0,0,-1);
+		public static readonly TimeSpan InfiniteTimeSpan = new TimeSpan(0, 0, 0, 0, Timeout.Infinite);
 	}
 }
