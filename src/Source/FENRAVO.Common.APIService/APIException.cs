@@ -46,8 +46,9 @@ namespace FENRAVO.Common.APIService
 
         }
 
-        // Summary:
-        //      Constructor
+        /// <summary>
+        /// Constructor
+        /// </summary>
         public APIException(string message, bool? isRetryable = null)
             :
             base(message)
@@ -55,8 +56,9 @@ namespace FENRAVO.Common.APIService
             mIsRetryable = isRetryable;
         }
 
-        // Summary:
-        //      Constructor
+        /// <summary>
+        /// Constructor
+        /// </summary>
         public APIException(string message, Exception innerException, bool? isRetryable = null)
             :
             base(message, innerException)

@@ -10,13 +10,13 @@ namespace FENRAVO.Common.APIService
         public readonly string Path;
         public readonly string AbsoluteUri;
 
-        // Summary:
-        //      Constructor
+        /// <summary>
+        /// Constructor
+        /// </summary>
         public TimeoutAPIException(TimeSpan timeout, string host, string path, string absoluteUri)
             :
             base(String.Format(Resources.TimeoutAPIException_Message, timeout.FormatRushTime(true), host, path, absoluteUri))
         {
-            // Store
             Timeout = timeout;
             Host = host;
             Path = path;
