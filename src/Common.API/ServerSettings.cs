@@ -95,8 +95,7 @@ namespace FENRAVO.Common.APIService
 		}
 
 		/// <summary>
-		/// Getting the value tells how to deal with the print
-		///  is server dependent	
+		/// Gets or sets how the translation format capabilities are obtained, which is server dependent.
 		/// </summary>
 		[DataMember]
 		[Newtonsoft.Json.JsonConverter(typeof(StringEnumConverter))]
